@@ -43,7 +43,7 @@ public class Program {
 		g.SendMessage("Start");
 	}
 	
-	// Null, changing nothing, for a line not in that form.
+	// Null, changing nothing, for a bad line.
 	public static string Step(string line) {
 		string[] w = line.Split(' ');
 		float[] n = new float[8];
@@ -61,6 +61,7 @@ public class Program {
 		if (Array.IndexOf(w, "RB") > 7) s.Buttons.RightShoulder = ButtonState.Pressed;
 		GamePad.SetState((PlayerIndex)(n[0] - 1), s);
 		for (int i = 0; i < n[1]; i++) {
+			wizard.projectileFirepoint.position = wizard.transform.position; // as its child
 			Time.timeSinceLevelLoad += Time.deltaTime;
 			wizard.gameObject.SendMessage("FixedUpdate");
 		}

@@ -59,7 +59,7 @@ namespace UnityEngine {
 			Vector3 d = point - position;
 			rotation = Quaternion.Euler((float)Math.Atan2(-d.y, Math.Sqrt(d.x * d.x + d.z * d.z)) / Mathf.Deg2Rad, (float)Math.Atan2(d.x, d.z) / Mathf.Deg2Rad, 0);
 		}
-		// Adds the angles: right for the script's turn about x with no roll.
+		// Adds the angles: right for a turn about x with no roll.
 		public void Rotate(float x, float y, float z) {eulerAngles += new Vector3(x, y, z);}
 		public void Translate(float x, float y, float z) {position += rotation * new Vector3(x, y, z);}
 	}
@@ -142,7 +142,6 @@ namespace UnityEngine {
 		}
 	}
 	
-	// Mass 1.
 	public class Rigidbody : Component {
 		public Vector3 velocity;
 		public bool isKinematic;

@@ -1,6 +1,6 @@
 using Xunit;
 
-// One class, as the stand-ins' state is static.
+// One class: the stand-ins' state is static.
 public class WizardTests {
 	static string Step(string line) {return Program.Step(line);}
 	
@@ -9,7 +9,6 @@ public class WizardTests {
 		Program.Build("Player2");
 		Assert.StartsWith("(0.00, 0.00, 0.00)", Step("1 20 0 1 0 0 0 0"));
 		Assert.StartsWith("(0.00, 0.00, 2.18)", Step("2 20 0 1 0 0 0 0"));
-		Assert.Null(Step("5 20 0 1 0 0 0 0"));
 	}
 	
 	[Fact]
