@@ -78,10 +78,8 @@ public class WizControlCamXInputRigid : MonoBehaviour {
 		yarbles.z += state.ThumbSticks.Left.Y;
 		yarbles = followTarget.transform.TransformDirection(yarbles);
 		yarbles.y = 0f;
-		// Normalize then multiply by the now-unit magnitude leaves length 1 (or 0 for no input),
-		// so a light stick tilt moves at full speed.
 		yarbles.Normalize();
-		yarbles *= yarbles.magnitude;
+		yarbles *= new Vector3(state.ThumbSticks.Left.X, 0, state.ThumbSticks.Left.Y).magnitude;
 		
 		forcesVector += yarbles * 0.02f; //move by the input
 		
@@ -170,8 +168,8 @@ public class WizControlCamXInputRigid : MonoBehaviour {
 					projectileFirepoint.audio.volume = 0.5f + Mathf.Abs(spellMixer);
 					projectileFirepoint.audio.pitch = 1f + Mathf.Abs(spellMixer) * 0.5f;
 					
-					// Positive spellMixer (left trigger) pushes along -forward, negative pulls.
-					hit.rigidbody.AddForce(-projectileFirepoint.forward * 100f * spellMixer);//move this other rigidbody based on the attraction
+					// Positive spellMixer (left trigger) pushes along forward, negative pulls.
+					hit.rigidbody.AddForce(projectileFirepoint.forward * 100f * spellMixer);//move this other rigidbody based on the attraction
 				}
 			}
 		}

@@ -16,6 +16,7 @@ public class WizardTests {
 		Program.Build();
 		Step("1 60 0 1 0 0 0 0");
 		Assert.StartsWith("(0.00, 0.00, 9.36) grounded", Step("1 1 0 1 0 0 0 0"));
+		Assert.StartsWith("(0.00, 0.00, 10.79)", Step("1 10 0 0.5 0 0 0 0"));
 	}
 	
 	[Fact]
@@ -53,9 +54,9 @@ public class WizardTests {
 	public void PushAndPull() {
 		Program.Build();
 		Step("1 10 0 0 0 0 0 0");
-		Assert.Contains("(-0.24, -0.24, -0.94), emission 40, push 1.00", Step("1 1 0 0 0 0 0.5 0"));
-		Assert.Contains("(0.24, 0.24, 0.94), emission 80, pull 1.50", Step("1 1 0 0 0 0 0 1"));
+		Assert.Contains("(0.24, 0.24, 0.94), emission 40, push 1.00", Step("1 1 0 0 0 0 0.5 0"));
+		Assert.Contains("(-0.24, -0.24, -0.94), emission 80, pull 1.50", Step("1 1 0 0 0 0 0 1"));
 		// Both: no push; the volume fades.
-		Assert.Contains("(0.24, 0.24, 0.94), emission 40, pull 1.35", Step("1 1 0 0 0 0 0.5 1"));
+		Assert.Contains("(-0.24, -0.24, -0.94), emission 40, pull 1.35", Step("1 1 0 0 0 0 0.5 1"));
 	}
 }
