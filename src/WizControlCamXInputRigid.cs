@@ -73,15 +73,15 @@ public class WizControlCamXInputRigid : MonoBehaviour {
 		transform.eulerAngles = new Vector3(0, playerRot, 0);
 		
 		//take our input
-		Vector3 yarbles = new Vector3();
-		yarbles.x += state.ThumbSticks.Left.X;
-		yarbles.z += state.ThumbSticks.Left.Y;
-		yarbles = followTarget.transform.TransformDirection(yarbles);
-		yarbles.y = 0f;
-		yarbles.Normalize();
-		yarbles *= new Vector3(state.ThumbSticks.Left.X, 0, state.ThumbSticks.Left.Y).magnitude;
+		Vector3 move = new Vector3();
+		move.x += state.ThumbSticks.Left.X;
+		move.z += state.ThumbSticks.Left.Y;
+		move = followTarget.transform.TransformDirection(move);
+		move.y = 0f;
+		move.Normalize();
+		move *= new Vector3(state.ThumbSticks.Left.X, 0, state.ThumbSticks.Left.Y).magnitude;
 		
-		forcesVector += yarbles * 0.02f; //move by the input
+		forcesVector += move * 0.02f; //move by the input
 		
 		// Horizontal speed at a full stick levels off at 0.02/(1-0.9) = 0.2 units per step;
 		// gravity is left undamped.
