@@ -176,18 +176,18 @@ public class WizControlCamXInputRigid : MonoBehaviour {
 		prevVol = projectileFirepoint.audio.volume;
 			
 		followTarget.transform.position = transform.position;
-		Vector3 bleh = followTarget.transform.eulerAngles;
-		bleh.x -= realmouseY * mouseMod;
-		bleh.y = playerRot;
+		Vector3 angles = followTarget.transform.eulerAngles;
+		angles.x -= realmouseY * mouseMod;
+		angles.y = playerRot;
 		
 		
 		// Pitch clamp in Unity's 0..360 angles: 75 is the lowest look down, 320 (-40) the highest
 		// look up, 200 splits the two.
-		if (bleh.x > 75f && bleh.x < 200f) bleh.x = 75f;
-		if (bleh.x < 320f && bleh.x > 200f) bleh.x = 320f;
-		bleh.z = 0f;
+		if (angles.x > 75f && angles.x < 200f) angles.x = 75f;
+		if (angles.x < 320f && angles.x > 200f) angles.x = 320f;
+		angles.z = 0f;
 		
-		followTarget.transform.eulerAngles = bleh;
+		followTarget.transform.eulerAngles = angles;
 		
 		followTarget.transform.Translate(1,1,-4);
 		
