@@ -65,7 +65,7 @@ public class WizControlCamXInputRigid : MonoBehaviour {
 		realmouseY += state.ThumbSticks.Right.Y * sensitivityY;
 		
 		// Damping keeps the stick's look speed bounded: a held stick at 1 settles at
-		// 0.2/(1-0.8)/... about 0.8 per step before mouseMod.
+		// 0.2*0.8/(1-0.8) = 0.8 per step before mouseMod.
 		realmouseX *= 0.8f;
 		realmouseY *= 0.8f;
 		//dont worry about this too much, just sticks mouse input
